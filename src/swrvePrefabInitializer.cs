@@ -1,0 +1,24 @@
+using UnityEngine;
+
+[System.Serializable]
+public class swrvePrefabInitializer : MonoBehaviour
+{
+	public GameObject swrvePrefabAndroid;
+	public GameObject swrvePrefabiOS;
+
+	public virtual void Awake ()
+	{
+		// Both prefabs stay off in the editor; on devices only the Android prefab is enabled.
+		if(Application.isEditor)
+		{
+			// Do not init anything within the UnityEditor
+			swrvePrefabAndroid.SetActive(false);
+			swrvePrefabiOS.SetActive(false);
+		}
+		else
+		{ // If not running in the Editor...
+			swrvePrefabiOS.SetActive(false);
+			swrvePrefabAndroid.SetActive(true);	
+		}
+	}
+}
