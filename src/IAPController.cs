@@ -103,6 +103,10 @@ public class IAPController : MonoBehaviour {
 		IAP.purchaseNonconsumableProduct("premium",purchasePremiumCB);
 	}
 	
+	public static void purchasePremium(Action completionCB){
+		purchasePremium(new touchTracker.ActionCallable(completionCB));
+	}
+	
 	public static void purchasePremiumCB(bool wasSuccessful){
 		if (wasSuccessful){
 			print("Purchase was successful!");

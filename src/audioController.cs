@@ -82,6 +82,7 @@ public class audioController : MonoBehaviour
     public static void setVolume(float vol)
     {
         masterVolume = vol;
+        AudioListener.volume = vol;
     }
     /// <summary>
     /// Music starts only with a nonzero master volume and not already playing, and it replaces the
@@ -89,7 +90,7 @@ public class audioController : MonoBehaviour
     /// </summary>
     public static void playGameMusic()
     {
-        // masterVolume is only compared to zero and never applied to a source's volume.
+        // masterVolume is applied to the listener in setVolume.
         if (masterVolume == (float)0) return;
         // Guards against restarting the track, since gameMusicPlaying stays true until
         // stopGameMusic.

@@ -352,6 +352,7 @@ public class coreController : MonoBehaviour {
 		if(numGamesBeforeAd <= 1){
 			print("Showing ad and resetting count");
 			numGamesBeforeAd = nextGamesBeforeAd;
+			interstitialController.triggerAd();
 		}
 		
 		//store for next time
@@ -361,7 +362,7 @@ public class coreController : MonoBehaviour {
 	
 	public static void failRequest(){
 		if(failRequestActive) return;	
-		vignetteController.hit_feedback = 1;
+		vignetteController.set_hit_feedback(1);
 		
 		failRequestActive = true;
 		audioController.playerFailed();
@@ -384,7 +385,7 @@ public class coreController : MonoBehaviour {
 			numTotalGames++;
 			PlayerPrefs.SetInt("numTotalGames", numTotalGames);
 			gameDuration = Time.timeSinceLevelLoad - gameStartTime;
-			vignetteController.hit_feedback = 1;
+			vignetteController.set_hit_feedback(1);
 			gameplayActive = false;
 			playerDidFail = true;
 			transitionGameplay(false);

@@ -432,6 +432,10 @@ public class guiController : MonoBehaviour
 		setFade(0, duration, callback);
 	}
 	
+	public static void fadeIn(float duration, System.Action callback){
+		fadeIn(duration, new touchTracker.ActionCallable(callback));
+	}
+	
 	public static void fadeOut(float duration, ICallable callback){
 		setFade(1, duration, callback);
 	}
@@ -456,7 +460,10 @@ public class guiController : MonoBehaviour
 		// the end opacity may equal the start opacity.
 		fadeTime = Mathf.Clamp01(Mathf.SmoothStep(0, 1, (Time.timeSinceLevelLoad-fadeStartTime)/fadeDuration));
 		setFlagOpacity(fadeLastOpacity);
-		if(fadeTime >= 1){ fadeActive = false; }
+		if(fadeTime >= 1){
+			fadeActive = false;
+			fadeCallback.Call(new object[0]);
+		}
 	}
 	
 	public static void setFlagOpacity(float opacity){

@@ -34,11 +34,11 @@ public class headsUpController : MonoBehaviour
 		headsUpController.heartCount = PlayerPrefs.GetInt("heartCount");
 		headsUpController.diamondCount = PlayerPrefs.GetInt("diamondCount");
 		
-		// The bonus is added to the count but not saved to heartCount here. It is persisted only
-		// when hearts next change.
+		// The bonus is added to the count and saved to heartCount with the flag.
 		if(PlayerPrefs.GetInt("welcomeBonusGiven") != 1){
 			print("Welcome to Flappy 3D! Here's a bonus of lives!");
 			headsUpController.heartCount+= heartWelcomeBonus;
+			PlayerPrefs.SetInt("heartCount", headsUpController.heartCount);
 			PlayerPrefs.SetInt("welcomeBonusGiven", 1);
 		}
 

@@ -143,7 +143,7 @@ public class interstitialController : MonoBehaviour
 	
 	public static void processLeaderboard(){
 		string hsh = scoreHash.getApiSecret(coreController.numPassed);
-		dataController.submitHighScore(coreController.numPassed, interstitialGuiController.nameInput, interstitialGuiController.emailInput, hsh, leaderboardSubmissionResults);
+		dataController.submitHighScore(coreController.numPassed, interstitialGuiController.nameInput, interstitialGuiController.emailInput, hsh, new ratingController.callbackWrapper(args => { leaderboardSubmissionResults((bool)args[0], (string)args[1]); return null; }));
 		analytics.trackEvent("leaderboard_submitted", -1, interstitialGuiController.nameInput);
 	}
 	/// <summary>

@@ -99,7 +99,7 @@ public class layoutEngine : MonoBehaviour
 			gameObject.gameObject.name = RuntimeServices.op_Addition("pipe_", i);
 			// The array grows by one per pipe, so it ends with exactly numPipesToBuild entries in
 			// build order.
-			Array.Resize<pipeController>(ref layoutEngine.pipeControllers, UnityScript.Lang.Extensions.get_length(layoutEngine.pipeControllers) + 1);
+			System.Array.Resize<pipeController>(ref layoutEngine.pipeControllers, UnityScript.Lang.Extensions.get_length(layoutEngine.pipeControllers) + 1);
 			layoutEngine.pipeControllers[UnityScript.Lang.Extensions.get_length(layoutEngine.pipeControllers) - 1] = component;
 			gameObject.transform.parent = pipesParent.transform;
 		}

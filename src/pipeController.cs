@@ -160,8 +160,8 @@ public class pipeController : MonoBehaviour
 		}
 		else if (coreController.numPassedBest >= 10)
 		{
-			// With a best of at least 10, objects show only from pipe number 10 on, and each of
-			// those calls places type 0.
+			// With a best of at least 10, objects show only from pipe number 10 on, a heart every
+			// heartFrequency-th one.
 			if (this.pipeNumber >= 10)
 			{
 				this.placeCount++;
@@ -174,7 +174,7 @@ public class pipeController : MonoBehaviour
 				{
 					this.objectType = 0;
 				}
-				this.diamond.placeObject(0);
+				this.diamond.placeObject(this.objectType);
 			}
 		}
 		else if (this.pipeNumber <= 5)

@@ -74,7 +74,7 @@ public class premiumController : MonoBehaviour
 		premiumController.itemButton = this._itemButton;
 		premiumController.itemButtonTextureA = this._itemButtonTextureA;
 		premiumController.itemButtonTextureB = this._itemButtonTextureB;
-		premiumController.isPremium = 1;
+		premiumController.isPremium = PlayerPrefs.GetInt("isPremium");
 	}
 
 	public static void setTextures()

@@ -102,7 +102,7 @@ public class ratingController : MonoBehaviour {
 	/// Adapts a C# lambda to the Boo ICallable that starController and touchTracker take as
 	/// callbacks.
 	/// </summary>
-	private sealed class callbackWrapper : ICallable {
+	public sealed class callbackWrapper : ICallable {
 		private readonly System.Func<object[], object> target;
 		
 		public callbackWrapper(System.Func<object[], object> target) {

@@ -70,7 +70,7 @@ public class touchTracker : MonoBehaviour {
 
 
     //Wraps an input function so it can be stored as a callable
-    private class ActionCallable : ICallable {
+    public class ActionCallable : ICallable {
         private readonly System.Action action;
 
         public ActionCallable (System.Action action) {
@@ -115,6 +115,9 @@ public class touchTracker : MonoBehaviour {
          event_names_start = event_names_start.Concat(new[]{@object.name}).ToArray();
          event_functions_start = event_functions_start.Concat(new[]{f}).ToArray();
 
+    }
+    public static void onTouchStart(GameObject @object, System.Action f) {
+         onTouchStart(@object, new ActionCallable(f));
     }
     public static void onTouchEnd(GameObject @object, ICallable f) {
          event_names_end = event_names_end.Concat(new[]{@object.name}).ToArray();

@@ -84,6 +84,11 @@ public class videoController : MonoBehaviour
 		}
 	}
 
+	public static void showVideo(System.Action<bool> pvCB)
+	{
+		showVideo(new ratingController.callbackWrapper(args => { pvCB((bool)args[0]); return null; }));
+	}
+
 	public static void showVideo(Boo.Lang.ICallable pvCB)
 	{
 		print("Showing a video");
