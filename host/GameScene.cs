@@ -17,11 +17,12 @@ public static class GameScene
 		return go;
 	}
 
-	// Only what the scripts register for taps gets a box collider.
+	// Only what the scripts register for taps gets a box collider, flat like one fitted to a quad's
+	// mesh, so a thick box never reaches in front of the buttons nearer the camera.
 	static GameObject Button(string name, Transform parent, float z = 0)
 	{
 		GameObject go = Make(name, parent, 0, 0, z);
-		go.AddComponent<BoxCollider>();
+		go.AddComponent<BoxCollider>().size = new Vector3(1, 1, 0);
 		return go;
 	}
 

@@ -10,10 +10,10 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    // A fixed 1/60 s a frame.
+    // A frame lasts 1/Application.targetFrameRate s (the device plays at its target rate), 1/60 s when none is set.
     public static class Time
     {
-        internal const float step = 1f / 60f;
+        internal static float step => Application.targetFrameRate > 0 ? 1f / Application.targetFrameRate : 1f / 60f;
         public static float time { get; internal set; }
         public static float timeSinceLevelLoad { get; internal set; }
         public static int frameCount { get; internal set; }

@@ -84,7 +84,7 @@ namespace UnityEngine
                     if (!mb.destroyed && mb.awoken && !mb.started && mb.enabled && g.live) { mb.started = true; mb.Send("Start"); }
         }
 
-        // One frame of 1/60 s.
+        // One frame of Time.deltaTime.
         public static void Frame(Vector2? touch = null)
         {
             Time.frameCount++;
@@ -108,7 +108,7 @@ namespace UnityEngine
 
         public static void Wait(float seconds)
         {
-            for (int i = (int)Math.Round(seconds * 60); i > 0 && !hasQuit; i--) Frame();
+            for (float end = Time.time + seconds - Time.step / 2; Time.time < end && !hasQuit;) Frame();
         }
 
         public static void Tap(float x, float y)
@@ -135,12 +135,12 @@ namespace UnityEngine
                     items.Add(new Item { name = g.name, position = new Vector2(s.x, s.y), text = tm?.text ?? "", alpha = r.sharedMaterial?.color.a ?? 1, gameObject = g });
                 }
             foreach (var (kind, rect, text) in GUI.drawn)
-                items.Add(new Item { name = kind, position = new Vector2(rect.center.x, Screen.height - rect.center.y), text = text });
+                items.Add(new Item { name = kind, position = new Vector2(rect.center.x, Screen.height - rect.center.y), text = text, alpha = 1 });
             return items.OrderBy(i => -Math.Round(i.position.y)).ThenBy(i => Math.Round(i.position.x)).ToList();
         }
 
         public static string ListingText() => string.Concat(Listing().Select(i =>
-            $"{i.name} ({(int)Math.Round(i.position.x)}, {(int)Math.Round(i.position.y)}) \"{i.text}\"{(i.alpha < 1 ? " alpha " + i.alpha.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) : "")}\n"));
+            $"{i.name} ({(int)Math.Round(i.position.x)}, {(int)Math.Round(i.position.y)}) \"{i.text}\"{(i.alpha < 1 ? " alpha " + Math.Max(0, i.alpha).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) : "")}\n"));
 
         public static void Quit()
         {
