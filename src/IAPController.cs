@@ -14,7 +14,7 @@ public class IAPController : MonoBehaviour {
 	public static string[] lifePackTitles=new string[]{"4 Lives","10 Lives","30 Lives","150 Lives"};
 	public static string[] allSkus=new string[]{"premium","4lifepack","10lifepack","30lifepack","150lifepack"};
 	public static string itemCurrencyCode="USD";
-	public static string[] itemPriceMicro=new string[]{"990000","1990000","15990000","15990000","990000"};
+	public static string[] itemPriceMicro=new string[]{"990000","1990000","4990000","15990000","990000"};
 	public static string key="YOUR_GOOGLE_PLAY_LICENSE_KEY";
 
 	public static void setup(){
