@@ -52,6 +52,15 @@ public abstract class GameTest : IDisposable
 		TapOn("backingFlag");
 	}
 
+	// Runs body with the game's web requests brought to a score server on loopback.
+	protected static void WithServer(Action<ScoreServerHost> body)
+	{
+		ScoreServerHost server = ScoreServerHost.Start("http://127.0.0.1:0");
+		Environment.SetEnvironmentVariable("http_proxy", server.Url);
+		try { body(server); }
+		finally { Environment.SetEnvironmentVariable("http_proxy", null); server.Stop(); }
+	}
+
 	protected static Vector3 Bird { get { return characterController.physicsObject.transform.position; } }
 
 	// The gap centre of the nearest pipe still ahead of the bird.

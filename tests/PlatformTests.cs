@@ -7,15 +7,6 @@ using Xunit;
 
 public class PlatformTests : GameTest
 {
-	// Runs body with the game's web requests brought to a score server on loopback.
-	static void WithServer(Action<ScoreServerHost> body)
-	{
-		ScoreServerHost server = ScoreServerHost.Start("http://127.0.0.1:0");
-		Environment.SetEnvironmentVariable("http_proxy", server.Url);
-		try { body(server); }
-		finally { Environment.SetEnvironmentVariable("http_proxy", null); server.Stop(); }
-	}
-
 	static void StartIn(string culture, Action start)
 	{
 		CultureInfo ui = CultureInfo.CurrentUICulture;

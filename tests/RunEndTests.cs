@@ -25,14 +25,6 @@ public class RunEndTests : GameTest
 		Assert.True(continueController.fullyVisible, "the continue panel shows:\n" + Player.ListingText());
 	}
 
-	static void WithServer(Action<ScoreServerHost> body)
-	{
-		ScoreServerHost server = ScoreServerHost.Start("http://127.0.0.1:0");
-		Environment.SetEnvironmentVariable("http_proxy", server.Url);
-		try { body(server); }
-		finally { Environment.SetEnvironmentVariable("http_proxy", null); server.Stop(); }
-	}
-
 	static void Drop(float y, float z)
 	{
 		characterController.physicsObject.transform.localPosition = new Vector3(0, y, z);
