@@ -74,7 +74,6 @@ public static class GoogleIABManager
 
 public class AmazonItem
 {
-	public string sku, title, price, description;
 }
 
 public class AmazonReceipt

@@ -10,5 +10,4 @@ public static class FacebookCombo
 /// <summary>The "me" request's result; never filled, as no one logs in.</summary>
 public class FacebookMeResult
 {
-	public string id, name, first_name, last_name, email;
 }

@@ -72,7 +72,6 @@ namespace Swrve.Messaging
 	/// <summary>A message's layout; no campaign is ever downloaded, so none is shown.</summary>
 	public class SwrveMessageFormat
 	{
-		public string Name;
 	}
 
 	public interface ISwrveMessageListener

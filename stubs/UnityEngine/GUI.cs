@@ -8,11 +8,9 @@ namespace UnityEngine
         // Controls drawn in the running OnGUI pass and in the last finished one: kind, rect (top-left origin), caption.
         internal static List<(string kind, Rect rect, string text)> drawing = new List<(string, Rect, string)>(), drawn = new List<(string, Rect, string)>();
 
-        public static void Label(Rect position, string text) => Label(position, text, null);
-        public static void Label(Rect position, string text, GUIStyle style) => drawing.Add(("GUI.Label", position, text));
-        public static bool Button(Rect position, string text) => Button(position, text, null);
+        public static void Label(Rect position, string text) => drawing.Add(("GUI.Label", position, text));
         // True in the frame a tap begins inside the rect (GUI y runs down from the top).
-        public static bool Button(Rect position, string text, GUIStyle style)
+        public static bool Button(Rect position, string text)
         {
             drawing.Add(("GUI.Button", position, text));
             Vector3 m = Input.mousePosition;

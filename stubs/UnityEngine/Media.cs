@@ -28,7 +28,6 @@ namespace UnityEngine
             }
         }
         public bool isPlaying => states.Values.Any(s => s.enabled);
-        public bool IsPlaying(string name) => states.TryGetValue(name, out var s) && s.enabled;
         // Plays the first clip known.
         public bool Play() => states.Count > 0 && Play(states.Keys.First());
         public bool Play(string name)
@@ -57,14 +56,6 @@ namespace UnityEngine
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys.OrderBy(k => k.time).ToArray(); }
         public int length => keys.Length;
 
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
-        {
-            float s = (v1 - v0) / (t1 - t0);
-            return new AnimationCurve(new Keyframe(t0, v0, 0, s), new Keyframe(t1, v1, s, 0));
-        }
-        public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) =>
-            new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
-
         // Hermite segments between keys, using their tangents; clamped outside the keys.
         public float Evaluate(float t)
         {
@@ -83,11 +74,9 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         bool playing;
-        public int particleCount { get; private set; }
         public bool isPlaying => playing;
         public void Play() => playing = true;
         public void Stop() => playing = false;
-        public void Emit(int count) => particleCount += count;
     }
 
     public class AudioClip : Object

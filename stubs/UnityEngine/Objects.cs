@@ -135,7 +135,6 @@ namespace UnityEngine
 
         public Transform transform => (Transform)comps[0];
         public GameObject gameObject => this;
-        public bool activeSelf => activeFlag;
         public bool activeInHierarchy => activeFlag && (transform.parentT == null || transform.parentT.gameObject.activeInHierarchy);
         public void SetActive(bool value)
         {
@@ -167,9 +166,6 @@ namespace UnityEngine
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
         public Collider collider => GetComponent<Collider>();
         public Camera camera => GetComponent<Camera>();
-        public Animation animation => GetComponent<Animation>();
-        public AudioSource audio => GetComponent<AudioSource>();
-        public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
 
         internal void SendMessage(string methodName, object value = null)
         {
@@ -191,9 +187,6 @@ namespace UnityEngine
         public Rigidbody rigidbody => go.rigidbody;
         public Collider collider => go.collider;
         public Camera camera => go.camera;
-        public Animation animation => go.animation;
-        public AudioSource audio => go.audio;
-        public ParticleSystem particleSystem => go.particleSystem;
         public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponent<T>() where T : Component => go.GetComponent<T>();
         public Component GetComponent(string type) => go.GetComponent(type);
@@ -234,8 +227,6 @@ namespace UnityEngine
         }
     }
 
-    public enum Space { World, Self }
-
     public class Transform : Component
     {
         internal Transform parentT;
@@ -272,7 +263,6 @@ namespace UnityEngine
         }
         public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -286,13 +276,8 @@ namespace UnityEngine
             return new Vector3(Div(l.x, s.x), Div(l.y, s.y), Div(l.z, s.z));
         }
 
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRotation = localRotation * q;
-            else rotation = q * rotation;
-        }
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
+        // About the object's own axes.
+        public void Rotate(float x, float y, float z) => localRotation = localRotation * Quaternion.Euler(new Vector3(x, y, z));
         public void LookAt(Transform target) => LookAt(target.position);
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)

@@ -25,7 +25,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; internal set; }
         public Vector2 position { get; internal set; }
         public TouchPhase phase { get; internal set; }
     }
@@ -38,9 +37,7 @@ namespace UnityEngine
         static Vector3 mouse;
         public static Vector3 acceleration { get; set; } = new Vector3(0, 0, -1);
         public static Touch[] touches => (Touch[])current.Clone();
-        public static int touchCount => current.Length;
         public static Vector3 mousePosition => mouse;
-        public static bool GetMouseButton(int button) => button == 0 && held;
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
 
@@ -106,8 +103,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Out.WriteLine(message);
-        public static void LogWarning(object message) => Console.Out.WriteLine(message);
-        public static void LogError(object message) => Console.Out.WriteLine(message);
     }
 
     // Kept in memory and written to prefs.json in the player's data folder on each Set.
@@ -117,25 +112,20 @@ namespace UnityEngine
         static string FilePath => Path.Combine(Player.dataFolder, "prefs.json");
 
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value);
-        public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) { values.Remove(key); Save(); }
         public static void DeleteAll() { values.Clear(); Save(); }
 
         static void Set(string key, object value) { values[key] = value; Save(); }
 
-        // File layout: {"int":{...},"float":{...},"string":{...}}.
+        // File layout: {"int":{...},"string":{...}}.
         public static void Save()
         {
             Directory.CreateDirectory(Player.dataFolder);
             var doc = new Dictionary<string, Dictionary<string, object>>
             {
                 ["int"] = values.Where(p => p.Value is int).ToDictionary(p => p.Key, p => p.Value),
-                ["float"] = values.Where(p => p.Value is float).ToDictionary(p => p.Key, p => p.Value),
                 ["string"] = values.Where(p => p.Value is string).ToDictionary(p => p.Key, p => p.Value),
             };
             File.WriteAllText(FilePath, JsonSerializer.Serialize(doc));
@@ -148,7 +138,7 @@ namespace UnityEngine
             using var doc = JsonDocument.Parse(File.ReadAllText(FilePath));
             foreach (var kind in doc.RootElement.EnumerateObject())
                 foreach (var p in kind.Value.EnumerateObject())
-                    values[p.Name] = kind.Name == "int" ? p.Value.GetInt32() : kind.Name == "float" ? p.Value.GetSingle() : (object)p.Value.GetString();
+                    values[p.Name] = kind.Name == "int" ? p.Value.GetInt32() : (object)p.Value.GetString();
         }
     }
 
