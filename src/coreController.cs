@@ -193,7 +193,7 @@ public class coreController : MonoBehaviour {
 	
 	public static void introFadeFinished(){
 		print("Intro fade finished");
-	
+		guiController.showGui();
 	}
 	
 	public static void transitionGameplay(bool transitioningDirection){

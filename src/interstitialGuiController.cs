@@ -397,11 +397,6 @@ public class interstitialGuiController : MonoBehaviour
     /// Type 0 is the ad or premium offer. Any other value shows the high-score award. The input
     /// strings are cleared so each show starts with empty fields.
     /// </summary>
-    public static void showInterstitial (int type, float animationSpeed, System.Action _bypassCallback, System.Action _successCallback, System.Action _shownCallback)
-    {
-        showInterstitial(type, animationSpeed, new touchTracker.ActionCallable(_bypassCallback), new touchTracker.ActionCallable(_successCallback), new touchTracker.ActionCallable(_shownCallback));
-    }
-
     public static void showInterstitial (int type, float animationSpeed, Boo.Lang.ICallable _bypassCallback, Boo.Lang.ICallable _successCallback, Boo.Lang.ICallable _shownCallback)
     {
         interstitialType = type;
@@ -427,6 +422,11 @@ public class interstitialGuiController : MonoBehaviour
         bypassCallback = _bypassCallback;
         successCallback = _successCallback;
         shownCallback = _shownCallback;
+    }
+
+    public static void showInterstitial (int type, float animationSpeed, System.Action _bypassCallback, System.Action _successCallback, System.Action _shownCallback)
+    {
+        showInterstitial(type, animationSpeed, new touchTracker.ActionCallable(_bypassCallback), new touchTracker.ActionCallable(_successCallback), new touchTracker.ActionCallable(_shownCallback));
     }
 
     /// <summary>

@@ -120,6 +120,7 @@ public class MenuTests : GameTest
 	{
 		PlayerPrefs.SetInt("numTotalGames", 5);
 		Start();
+		StartRun();
 		guiController.askEveryCount = 4;
 		PlayToMenu();
 		Assert.True(ratingController.isVisible);

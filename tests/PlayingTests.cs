@@ -20,11 +20,21 @@ public class PlayingTests : GameTest
 		Player.Wait(1);
 		Assert.Equal(0, Item("fadeFlag").alpha, 3);
 		Assert.Contains("Intro fade finished", output.ToString());
+		Player.Wait(0.5f);
+		Assert.Equal(1, Item("tapGraphic").alpha);
+		Assert.Equal(0, Item("backingFlag").alpha);
+		TapOn("backingFlag");
+		Player.Wait(1);
+		Assert.True(coreController.gameplayActive);
+		Assert.Equal(0, Item("tapGraphic").alpha, 3);
 
 		string user = coreController.userID;
+		PlayerPrefs.SetInt("numTotalGames", 20);
 		Start();
 		Assert.Equal(user, coreController.userID);
 		Assert.Equal("5", TextOf("heartText"));
+		Player.Wait(2.5f);
+		Assert.Equal(0, Item("tapGraphic").alpha);
 	}
 
 	[Fact]
