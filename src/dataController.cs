@@ -89,7 +89,7 @@ public class dataController : MonoBehaviour {
 			lowestLeaderboardScore = highScoreValues[counter];
 			counter++;
 		}
-		highestScore = highScoreValues[0];
+		highestScore = highScoreSize > 0 ? highScoreValues[0] : -1;
 		
 		//after parsed or done:
 		PlayerPrefs.SetString("scoreData", scoreData);
@@ -115,6 +115,7 @@ public class dataController : MonoBehaviour {
 		var N = JSON.Parse(scoreSubmitConnection.text);
 		if(N == null){
 			Debug.Log("There was a fatal error submitting high score");
+			scoreSubmitCB.Call(new object[]{false, string.Empty});
 			return;
 		}
 		var error = N["error"].Value;

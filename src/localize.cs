@@ -396,7 +396,7 @@ public class localize : MonoBehaviour
 	{
 		string text = "TRY AGAIN";
 		string text2 = "Rejouer";
-		string text3 = "Exit";
+		string text3 = "Riprova";
 		string text4 = "Wiederholen";
 		string text5 = "Volver a jugar";
 		string text6 = "重播";

@@ -518,11 +518,11 @@ public class scoreboardController : MonoBehaviour
 		{
 			return;
 		}
-		// Entry 0 goes to the top bar and entries 1 onward fill the rows, so the arrays need
-		// numLeaderRows + 1 entries, which is 11 with the default of 10 rows.
+		// Entry 0 goes to the top bar and entries 1 onward fill the rows; with fewer than
+		// numLeaderRows + 1 entries the rows past the last entry keep their labels.
 		scoreboardController.highScoreTextTop.text = Convert.ToString(dataController.highScoreValues[0]);
 		scoreboardController.highScoreTextBottom.text = dataController.highScoreNames[0];
-		for(int num = (int)0; num < scoreboardController.numLeaderRows; num++)
+		for(int num = (int)0; num < scoreboardController.numLeaderRows && num + 1 < dataController.highScoreValues.Length; num++)
 		{
 			scoreboardController.leaderboardNames[num].text = dataController.highScoreNames[num + 1];
 			scoreboardController.leaderboardScores[num].text = Convert.ToString(dataController.highScoreValues[num + 1]);

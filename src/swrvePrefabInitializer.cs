@@ -8,7 +8,7 @@ public class swrvePrefabInitializer : MonoBehaviour
 
 	public virtual void Awake ()
 	{
-		// Both prefabs stay off in the editor; on devices only the Android prefab is enabled.
+		// Both prefabs stay off in the editor; on devices the running platform's prefab is enabled.
 		if(Application.isEditor)
 		{
 			// Do not init anything within the UnityEditor
@@ -17,8 +17,8 @@ public class swrvePrefabInitializer : MonoBehaviour
 		}
 		else
 		{ // If not running in the Editor...
-			swrvePrefabiOS.SetActive(false);
-			swrvePrefabAndroid.SetActive(true);	
+			swrvePrefabiOS.SetActive(Application.platform == RuntimePlatform.IPhonePlayer);
+			swrvePrefabAndroid.SetActive(Application.platform != RuntimePlatform.IPhonePlayer);	
 		}
 	}
 }

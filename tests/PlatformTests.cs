@@ -33,6 +33,14 @@ public class PlatformTests : GameTest
 	}
 
 	[Fact]
+	public void AnItalianDeviceWithoutHeartsIsOfferedARetry()
+	{
+		StartIn("it-IT", () => Start());
+		FailRun();
+		Assert.Equal("Riprova", TextOf("skipText"));
+	}
+
+	[Fact]
 	public void EachListedLanguageIsPickedAndAnyOtherIsEnglish()
 	{
 		string[] cultures = { "en-GB", "fr-CA", "it-IT", "de-AT", "es-MX", "zh-CN", "ja-JP", "ko-KR", "ru-RU" };

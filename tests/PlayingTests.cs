@@ -94,6 +94,15 @@ public class PlayingTests : GameTest
 		Assert.Equal(headsUpController.diamondCount.ToString(), TextOf("diamondText"));
 		Assert.Equal(headsUpController.heartCount, PlayerPrefs.GetInt("heartCount"));
 		Assert.Equal(headsUpController.diamondCount, PlayerPrefs.GetInt("diamondCount"));
+
+		// With a best of 10, each pipe from pipe 10 on carries a heart at every fifth placing.
+		coreController.numPassedBest = 10;
+		pipeController pipe = layoutEngine.pipeControllers[0];
+		Vector3 at = pipe.getPipeMath();
+		for (int n = 10; n < 14; n++) pipe.placePipe(at.x, at.y, at.z, false, pipe.name, n);
+		Assert.True(pipe.diamond.diamondGeom.activeInHierarchy);
+		pipe.placePipe(at.x, at.y, at.z, false, pipe.name, 14);
+		Assert.True(pipe.diamond.heartGeom.activeInHierarchy);
 	}
 
 	[Fact]

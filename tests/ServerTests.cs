@@ -54,6 +54,23 @@ public class ServerTests : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void AShortBoardFillsItsRowsAndAnEmptyOneIsKept()
+	{
+		lock (server.Scores) { server.Scores.Sort((a, b) => b.score.CompareTo(a.score)); server.Scores.RemoveRange(6, server.Scores.Count - 6); }
+		Start();
+		RunUntilItEnds();
+		ShowMenu();
+		Assert.Equal("96", TextOf("highScoreTextTop"));
+		Assert.Equal(new[] { "Zed Harrow", "Hollis Marsh", "Okoro B", "Rafe Colby", "Marla Quince", "--", "--", "--", "--" }, Rows("leaderboardName"));
+
+		lock (server.Scores) server.Scores.Clear();
+		dataController.fetchHighScores();
+		Player.Frame();
+		Assert.Equal(-1, dataController.highestScore);
+		Assert.Contains("\"data\":[]", PlayerPrefs.GetString("scoreData"));
+	}
+
+	[Fact]
 	public void AnErrorReplyOrNoServerLeavesTheBoardAndTheKeptReplyServesTheNextStart()
 	{
 		Start();
@@ -112,6 +129,15 @@ public class ServerTests : GameTest, IDisposable
 		Assert.NotNull(Item("interstitialAccept"));
 		Assert.Contains("leaderboard_error {str=name missing", output.ToString());
 		Assert.Equal(14, server.Scores.Count);
+
+		// No server: no reply to read, and the failure is tracked all the same.
+		server.Stop();
+		stopped = true;
+		interstitialGuiController.nameInput = "Ada Quill";
+		TapOn("interstitialAccept");
+		Player.Wait(1);
+		Assert.True(interstitialGuiController.interstitialVisible);
+		Assert.Equal(2, output.ToString().Split("leaderboard_error").Length - 1);
 	}
 
 	[Fact]
