@@ -12,7 +12,7 @@ public class dorbetixUtils : MonoBehaviour {
     public static string formatTime (float t) {
 				// Minutes and zero-padded seconds, e.g. 125.4 gives "2:05"; seconds round rather
 				// than truncate.
-				return string.Format("{0:0}:{1:00}", Mathf.Floor(t/60), t%60);
+				return string.Format("{0:0}:{1:00}", Mathf.Floor(Mathf.Round(t)/60), Mathf.Round(t)%60);
 			}
 
         

@@ -26,6 +26,7 @@ public class flipButtonController : MonoBehaviour {
 		}else{
 			setAnimationState(1.0f);
 			currentSide = newSide;
+			isAnimating = false;
 		}
 	}
 	

@@ -372,7 +372,7 @@ public class localize : MonoBehaviour
 		string text2 = "Partager le succès";
 		string text3 = "Condividi il risultato";
 		string text4 = "Teile einen Erfolg";
-		string text5 = "Teile einen Erfolg";
+		string text5 = "Compartir logro";
 		string text6 = "共享";
 		string text7 = "達成項目の共有 (実績の共有)";
 		string text8 = "도전 과제 공유";

@@ -323,6 +323,10 @@ public class ratingController : MonoBehaviour {
 	}
 	
 	public static void manageRateButton() {
+		// Like show and hide, a tap mid-fade is dropped, so a rating is given once.
+		if(animationActive) {
+			return;
+		}
 		// Before the player picks stars the rate button only plays a sound and the panel stays
 		// open.
 		if(usermanipulated == false) {

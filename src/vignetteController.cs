@@ -123,7 +123,7 @@ public class vignetteController : MonoBehaviour {
 			corner.renderer.material.SetTexture("_MainTex",global_corner_texture);
 			corner.renderer.material.shader=globalUnlitAlphaWithFade;
 			Color temp=corner.renderer.material.color;
-			temp.a=255;
+			temp.a=1;
 			corner.renderer.material.color=temp;
 			corner.transform.parent=cornerParent.transform;
 			corner.transform.localPosition=new Vector3(0,0,global_gui_depth);
