@@ -96,11 +96,11 @@ public class layoutEngine : MonoBehaviour
 			// pipeGeomLevel 1 picks the high prefab; any other value picks the low one.
 			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate((pipeGeomLevel != 1) ? pipePrefabLow : pipePrefabHigh, new Vector3(0f, 0f, 0f), Quaternion.identity);
 			pipeController component = (pipeController)gameObject.GetComponent(typeof(pipeController));
-			gameObject.gameObject.name = RuntimeServices.op_Addition("pipe_", i);
+			gameObject.name = "pipe_" + i;
 			// The array grows by one per pipe, so it ends with exactly numPipesToBuild entries in
 			// build order.
-			System.Array.Resize<pipeController>(ref layoutEngine.pipeControllers, UnityScript.Lang.Extensions.get_length(layoutEngine.pipeControllers) + 1);
-			layoutEngine.pipeControllers[UnityScript.Lang.Extensions.get_length(layoutEngine.pipeControllers) - 1] = component;
+			System.Array.Resize<pipeController>(ref layoutEngine.pipeControllers, layoutEngine.pipeControllers.Length + 1);
+			layoutEngine.pipeControllers[layoutEngine.pipeControllers.Length - 1] = component;
 			gameObject.transform.parent = pipesParent.transform;
 		}
 		layoutEngine.setup = true;
@@ -120,11 +120,9 @@ public class layoutEngine : MonoBehaviour
 		lastPipeDepth = 0f;
 		firstPipePassed = false;
 		globalPipeCount = 0;
-		int num = 0;
 		foreach (pipeController controller in pipeControllers)
 		{
 			randomizePlacement(controller, false);
-			num++;
 		}
 	}
 
@@ -135,27 +133,27 @@ public class layoutEngine : MonoBehaviour
 	/// </summary>
 	public static void randomizePlacement(pipeController controller, bool fadeIn)
 	{
-		float num = lastPipeDepth + distanceBetweenPipes;
-		float num2;
+		float depth = lastPipeDepth + distanceBetweenPipes;
+		float gap;
 		if (coreController.numPassedBest >= 10)
 		{
 			// Range takes values scaled by 100 and the result is multiplied by 0.01, so the gap is
 			// always a float between the two bounds, e.g. 200 to 700 gives 2.00 to 7.00.
-			num2 = UnityEngine.Random.Range(pipeGapVarianceNormal[0] * 100f, pipeGapVarianceNormal[1] * 100f) * 0.01f;
+			gap = UnityEngine.Random.Range(pipeGapVarianceNormal[0] * 100f, pipeGapVarianceNormal[1] * 100f) * 0.01f;
 		}
 		else if (coreController.numPassed <= 10)
 		{
-			num2 = UnityEngine.Random.Range(pipeGapVarianceStarter[0] * 100f, pipeGapVarianceStarter[1] * 100f) * 0.01f;
+			gap = UnityEngine.Random.Range(pipeGapVarianceStarter[0] * 100f, pipeGapVarianceStarter[1] * 100f) * 0.01f;
 		}
 		else
 		{
-			num2 = UnityEngine.Random.Range(pipeGapVarianceNormal[0] * 100f, pipeGapVarianceNormal[1] * 100f) * 0.01f;
+			gap = UnityEngine.Random.Range(pipeGapVarianceNormal[0] * 100f, pipeGapVarianceNormal[1] * 100f) * 0.01f;
 		}
-		float num3 = UnityEngine.Random.Range(pipeHeightVariance[0] * 100f, pipeHeightVariance[1] * 100f) * 0.01f;
+		float height = UnityEngine.Random.Range(pipeHeightVariance[0] * 100f, pipeHeightVariance[1] * 100f) * 0.01f;
 		globalPipeCount++;
-		controller.placePipe(num, num3, num2, fadeIn, controller.gameObject.name, globalPipeCount);
+		controller.placePipe(depth, height, gap, fadeIn, controller.gameObject.name, globalPipeCount);
 		// Updated after placing, so the next call stacks its pipe after this one.
-		lastPipeDepth = num;
+		lastPipeDepth = depth;
 	}
 
 	/// <summary>
@@ -170,10 +168,9 @@ public class layoutEngine : MonoBehaviour
 			firstPipePassed = true;
 			return;
 		}
-		pipeController pipeController = pipeControllers[lastPipe];
-		randomizePlacement(pipeController, true);
+		randomizePlacement(pipeControllers[lastPipe], true);
 		lastPipe++;
-		if (lastPipe > UnityScript.Lang.Extensions.get_length(pipeControllers) - 1)
+		if (lastPipe > pipeControllers.Length - 1)
 		{
 			lastPipe = 0;
 		}
@@ -186,36 +183,35 @@ public class layoutEngine : MonoBehaviour
 	/// </summary>
 	public static void ignoreNextPipe()
 	{
-		pipeController pipeController = null;
-		pipeController pipeController2 = null;
-		int num;
+		pipeController ignoredPipe;
+		int followingIndex;
 		if (firstPipePassed)
 		{
-			if (lastPipe + 1 > UnityScript.Lang.Extensions.get_length(pipeControllers) - 1)
+			if (lastPipe + 1 > pipeControllers.Length - 1)
 			{
-				pipeController = pipeControllers[0];
+				ignoredPipe = pipeControllers[0];
 			}
 			else
 			{
-				pipeController = pipeControllers[lastPipe + 1];
+				ignoredPipe = pipeControllers[lastPipe + 1];
 			}
-			if (lastPipe + 2 > UnityScript.Lang.Extensions.get_length(pipeControllers) - 1)
+			if (lastPipe + 2 > pipeControllers.Length - 1)
 			{
-				num = lastPipe + 2 - UnityScript.Lang.Extensions.get_length(pipeControllers);
+				followingIndex = lastPipe + 2 - pipeControllers.Length;
 			}
 			else
 			{
-				num = lastPipe + 2;
+				followingIndex = lastPipe + 2;
 			}
 		}
 		else
 		{
-			num = lastPipe + 1;
-			pipeController = pipeControllers[lastPipe];
+			followingIndex = lastPipe + 1;
+			ignoredPipe = pipeControllers[lastPipe];
 		}
-		pipeController2 = pipeControllers[num];
-		pipeController.ignore();
-		Vector3 pipeMath = pipeController.getPipeMath();
-		pipeController2.adjustPipeSize(pipeMath);
+		pipeController followingPipe = pipeControllers[followingIndex];
+		ignoredPipe.ignore();
+		Vector3 pipeMath = ignoredPipe.getPipeMath();
+		followingPipe.adjustPipeSize(pipeMath);
 	}
 }

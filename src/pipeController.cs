@@ -121,15 +121,15 @@ public class pipeController : MonoBehaviour
 	/// </summary>
 	public virtual void manageAdjustment()
 	{
-		float num = Mathf.SmoothStep(0f, 1f, (Time.timeSinceLevelLoad - this.adjustStartTime) / this.adjustmentDuration);
-		this.pipePositionUpper = Mathf.Lerp(this.pipeMath.z, this.pipeMathAdjusted.z, num) * 0.5f;
-		this.pipePositionLower = -Mathf.Lerp(this.pipeMath.z, this.pipeMathAdjusted.z, num) * 0.5f;
+		float progress = Mathf.SmoothStep(0f, 1f, (Time.timeSinceLevelLoad - this.adjustStartTime) / this.adjustmentDuration);
+		this.pipePositionUpper = Mathf.Lerp(this.pipeMath.z, this.pipeMathAdjusted.z, progress) * 0.5f;
+		this.pipePositionLower = -Mathf.Lerp(this.pipeMath.z, this.pipeMathAdjusted.z, progress) * 0.5f;
 		this.pipeUpper.transform.localPosition = new Vector3(0f, this.pipePositionUpper, 0f);
 		this.pipeLower.transform.localPosition = new Vector3(0f, this.pipePositionLower, 0f);
-		this.pipeSet.transform.localPosition = new Vector3(0f, Mathf.Lerp(this.pipeMath.y, this.pipeMathAdjusted.y, num), 0f);
+		this.pipeSet.transform.localPosition = new Vector3(0f, Mathf.Lerp(this.pipeMath.y, this.pipeMathAdjusted.y, progress), 0f);
 		// The target is stored as the new base only when the blend ends, so the next resize starts
 		// from it.
-		if (num >= 1f)
+		if (progress >= 1f)
 		{
 			this.pipeMath.y = this.pipeMathAdjusted.y;
 			this.pipeMath.z = this.pipeMathAdjusted.z;
@@ -239,12 +239,12 @@ public class pipeController : MonoBehaviour
 	/// </summary>
 	public virtual void manageAnimateOut()
 	{
-		float num = Mathf.SmoothStep(0f, 1f, (Time.timeSinceLevelLoad - this.animateOutStartTime) / this.animateOutDuration);
-		float num2 = Mathf.SmoothStep(this.pipePositionUpper, this.pipePositionUpper + this.pipeMovementDistance, (Time.timeSinceLevelLoad - this.animateOutStartTime) / this.animateOutDuration);
-		float num3 = Mathf.SmoothStep(this.pipePositionLower, this.pipePositionLower - this.pipeMovementDistance, (Time.timeSinceLevelLoad - this.animateOutStartTime) / this.animateOutDuration);
-		this.pipeUpper.transform.localPosition = new Vector3(0f, num2, 0f);
-		this.pipeLower.transform.localPosition = new Vector3(0f, num3, 0f);
-		if (num >= 1f)
+		float progress = Mathf.SmoothStep(0f, 1f, (Time.timeSinceLevelLoad - this.animateOutStartTime) / this.animateOutDuration);
+		float upperPosition = Mathf.SmoothStep(this.pipePositionUpper, this.pipePositionUpper + this.pipeMovementDistance, (Time.timeSinceLevelLoad - this.animateOutStartTime) / this.animateOutDuration);
+		float lowerPosition = Mathf.SmoothStep(this.pipePositionLower, this.pipePositionLower - this.pipeMovementDistance, (Time.timeSinceLevelLoad - this.animateOutStartTime) / this.animateOutDuration);
+		this.pipeUpper.transform.localPosition = new Vector3(0f, upperPosition, 0f);
+		this.pipeLower.transform.localPosition = new Vector3(0f, lowerPosition, 0f);
+		if (progress >= 1f)
 		{
 			this.animatingOut = false;
 		}

@@ -113,8 +113,7 @@ public class premiumController : MonoBehaviour
 	/// </summary>
 	public static void setBirdColor()
 	{
-		int num = storeController.birdColor;
-		if (num == 0)
+		if (storeController.birdColor == 0)
 		{
 			birdBodyGeom.renderer.material.mainTexture = birdTextureNormal;
 			birdWingsGeomA.renderer.material.mainTexture = wingsTextureNormal;

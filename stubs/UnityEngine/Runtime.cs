@@ -16,7 +16,6 @@ namespace Boo.Lang.Runtime
 {
     public static class RuntimeServices
     {
-        public static string op_Addition(string lhs, object rhs) => lhs + Convert.ToString(rhs, CultureInfo.InvariantCulture);
         public static float UnboxSingle(object value) => Convert.ToSingle(value, CultureInfo.InvariantCulture);
     }
 }
@@ -38,11 +37,6 @@ namespace UnityScript.Lang
             foreach (var o in a) r.items.Add(o);
             return r;
         }
-    }
-
-    public static class Extensions
-    {
-        public static int get_length(System.Array a) => a.Length;
     }
 
     public static class UnityBuiltins
