@@ -91,7 +91,7 @@ public class audioController : MonoBehaviour
     public static void playGameMusic()
     {
         // masterVolume is applied to the listener in setVolume.
-        if (masterVolume == (float)0) return;
+        if (masterVolume == 0f) return;
         // Guards against restarting the track, since gameMusicPlaying stays true until
         // stopGameMusic.
         if (gameMusicPlaying) return;

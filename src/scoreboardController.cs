@@ -23,9 +23,9 @@ public class scoreboardController : MonoBehaviour
 	public TextMesh _leaderboardScorePrefab;
 	public Transform _leaderboardParent;
 	[NonSerialized]
-	public static float backingFinalOpacity = (float)0.75;
+	public static float backingFinalOpacity = 0.75f;
 	[NonSerialized]
-	public static float backingSepFinalOpacity = (float)0.3;
+	public static float backingSepFinalOpacity = 0.3f;
 	[NonSerialized]
 	public static GameObject leaderboardBacking = null;
 	[NonSerialized]
@@ -53,35 +53,35 @@ public class scoreboardController : MonoBehaviour
 	[NonSerialized]
 	public static Transform leaderboardParent = null;
 	[NonSerialized]
-	public static Color leaderboardBackingColor = new Color((float)0, (float)0, (float)0, scoreboardController.backingFinalOpacity);
+	public static Color leaderboardBackingColor = new Color(0f, 0f, 0f, scoreboardController.backingFinalOpacity);
 	[NonSerialized]
-	public static Color leaderboardSepColor = new Color((float)1, (float)1, (float)1, scoreboardController.backingSepFinalOpacity);
+	public static Color leaderboardSepColor = new Color(1f, 1f, 1f, scoreboardController.backingSepFinalOpacity);
 	[NonSerialized]
-	public static float guiWidth = (float)0;
+	public static float guiWidth = 0f;
 	[NonSerialized]
-	public static float guiHeight = (float)0;
+	public static float guiHeight = 0f;
 	[NonSerialized]
-	public static float headerHeight = (float)0;
+	public static float headerHeight = 0f;
 	[NonSerialized]
-	public static float footerHeight = (float)0;
+	public static float footerHeight = 0f;
 	[NonSerialized]
-	public static float guiPadding = (float)0;
+	public static float guiPadding = 0f;
 	[NonSerialized]
-	public static float totalHeight = (float)0;
+	public static float totalHeight = 0f;
 	[NonSerialized]
-	public static float totalWidth = (float)0;
+	public static float totalWidth = 0f;
 	[NonSerialized]
-	public static float centerOffset = (float)0;
+	public static float centerOffset = 0f;
 	[NonSerialized]
-	public static float topScoreCenterPoint = (float)0;
+	public static float topScoreCenterPoint = 0f;
 	[NonSerialized]
-	public static float leaderboardCenterPoint = (float)0;
+	public static float leaderboardCenterPoint = 0f;
 	[NonSerialized]
-	public static float topScoreHeight = (float)0;
+	public static float topScoreHeight = 0f;
 	[NonSerialized]
-	public static float leaderboardHeight = (float)0;
+	public static float leaderboardHeight = 0f;
 	[NonSerialized]
-	public static int numLeaderRows = (int)10;
+	public static int numLeaderRows = 10;
 	[NonSerialized]
 	public static TextMesh[] leaderboardNames = new TextMesh[0];
 	[NonSerialized]
@@ -89,13 +89,13 @@ public class scoreboardController : MonoBehaviour
 	[NonSerialized]
 	public static GameObject[] leaderboardSeps = new GameObject[0];
 	[NonSerialized]
-	public static int postShowObject = (int)0;
+	public static int postShowObject = 0;
 	[NonSerialized]
 	public static bool videoAvailable = false;
 	[NonSerialized]
-	public static float earnHeartsRatio = (float)2.403756;
+	public static float earnHeartsRatio = 2.403756f;
 	[NonSerialized]
-	public static float videoUnavailableOpacity = (float)0.3;
+	public static float videoUnavailableOpacity = 0.3f;
 	public virtual void Awake()
 	{
 		scoreboardController.leaderboardBacking = this._leaderboardBacking;
@@ -132,18 +132,18 @@ public class scoreboardController : MonoBehaviour
 		// Height left for the two bars once four paddings, the footer and 38% of the header are
 		// taken off, e.g. height 10, padding 0.2, footer 1, header 2 gives 10 - 0.8 - 1 - 0.76 =
 		// 7.44.
-		scoreboardController.totalHeight = scoreboardController.guiHeight - scoreboardController.guiPadding * (float)4 - scoreboardController.footerHeight - scoreboardController.headerHeight * (float)38 / (float)100;
-		scoreboardController.totalWidth = scoreboardController.guiWidth - scoreboardController.guiPadding * (float)2;
+		scoreboardController.totalHeight = scoreboardController.guiHeight - scoreboardController.guiPadding * 4f - scoreboardController.footerHeight - scoreboardController.headerHeight * 38f / 100f;
+		scoreboardController.totalWidth = scoreboardController.guiWidth - scoreboardController.guiPadding * 2f;
 		// The top-score bar takes 12% of the usable height and the leaderboard takes the rest
 		// minus one padding, so with 7.44 the bar is about 0.89 and the board about 6.35.
-		scoreboardController.topScoreHeight = scoreboardController.totalHeight * (float)12 / (float)100;
+		scoreboardController.topScoreHeight = scoreboardController.totalHeight * 12f / 100f;
 		scoreboardController.leaderboardHeight = scoreboardController.totalHeight - scoreboardController.topScoreHeight - scoreboardController.guiPadding;
-		scoreboardController.centerOffset = -scoreboardController.guiPadding * (float)11 / (float)10;
+		scoreboardController.centerOffset = -scoreboardController.guiPadding * 11f / 10f;
 		// The bar sits above the shared offset by half the leaderboard plus half a padding, and
 		// the board sits below it by half the bar plus half a padding, so the two never overlap
 		// and keep one padding between them.
-		scoreboardController.topScoreCenterPoint = scoreboardController.centerOffset + scoreboardController.leaderboardHeight * (float)5 / (float)10 + scoreboardController.guiPadding * (float)5 / (float)10;
-		scoreboardController.leaderboardCenterPoint = scoreboardController.centerOffset - scoreboardController.topScoreHeight * (float)5 / (float)10 - scoreboardController.guiPadding * (float)5 / (float)10;
+		scoreboardController.topScoreCenterPoint = scoreboardController.centerOffset + scoreboardController.leaderboardHeight * 5f / 10f + scoreboardController.guiPadding * 5f / 10f;
+		scoreboardController.leaderboardCenterPoint = scoreboardController.centerOffset - scoreboardController.topScoreHeight * 5f / 10f - scoreboardController.guiPadding * 5f / 10f;
 		// Both layout steps read the sizes computed above, so all of them must be assigned before
 		// these calls.
 		setupTopScoreBar();
@@ -153,23 +153,23 @@ public class scoreboardController : MonoBehaviour
 	public static void setupTopScoreBar()
 	{
 		// Icons are square and fit inside the bar with one padding above and below.
-		float dim = scoreboardController.topScoreHeight - scoreboardController.guiPadding * (float)2;
-		scoreboardController.topScoreBacking.transform.localScale = new Vector3(scoreboardController.totalWidth, scoreboardController.topScoreHeight, (float)1);
+		float dim = scoreboardController.topScoreHeight - scoreboardController.guiPadding * 2f;
+		scoreboardController.topScoreBacking.transform.localScale = new Vector3(scoreboardController.totalWidth, scoreboardController.topScoreHeight, 1f);
 		// A small negative z puts the backing a little in front of the other panel parts at z 0.
-		scoreboardController.topScoreBacking.transform.localPosition = new Vector3((float)0, scoreboardController.topScoreCenterPoint, -0.001f);
+		scoreboardController.topScoreBacking.transform.localPosition = new Vector3(0f, scoreboardController.topScoreCenterPoint, -0.001f);
 		scoreboardController.trophyIcon.transform.localScale = new Vector3(dim, dim, dim);
 		scoreboardController.gamesIconA.transform.localScale = new Vector3(dim, dim, dim);
 		scoreboardController.gamesIconB.transform.localScale = new Vector3(dim, dim, dim);
 		// The trophy and the first games icon share the left slot, and only one of them is ever
 		// made visible, depending on platform.
-		scoreboardController.trophyIcon.transform.localPosition = new Vector3(-scoreboardController.totalWidth * (float)5 / (float)10 + dim * (float)5 / (float)10 + scoreboardController.guiPadding, scoreboardController.topScoreCenterPoint, (float)0);
+		scoreboardController.trophyIcon.transform.localPosition = new Vector3(-scoreboardController.totalWidth * 5f / 10f + dim * 5f / 10f + scoreboardController.guiPadding, scoreboardController.topScoreCenterPoint, 0f);
 		// Slightly further forward than the trophy so it draws on top where both share the slot.
-		scoreboardController.gamesIconA.transform.localPosition = new Vector3(-scoreboardController.totalWidth * (float)5 / (float)10 + dim * (float)5 / (float)10 + scoreboardController.guiPadding, scoreboardController.topScoreCenterPoint, -0.005f);
-		scoreboardController.gamesIconB.transform.localPosition = new Vector3(scoreboardController.totalWidth * (float)5 / (float)10 - dim * (float)5 / (float)10 - scoreboardController.guiPadding, scoreboardController.topScoreCenterPoint, -0.005f);
+		scoreboardController.gamesIconA.transform.localPosition = new Vector3(-scoreboardController.totalWidth * 5f / 10f + dim * 5f / 10f + scoreboardController.guiPadding, scoreboardController.topScoreCenterPoint, -0.005f);
+		scoreboardController.gamesIconB.transform.localPosition = new Vector3(scoreboardController.totalWidth * 5f / 10f - dim * 5f / 10f - scoreboardController.guiPadding, scoreboardController.topScoreCenterPoint, -0.005f);
 		// The text bundle is scaled at 1.5 times the bar height.
-		float num = scoreboardController.topScoreHeight * (float)15 / (float)10;
-		scoreboardController.topScoreTextBundle.transform.localPosition = new Vector3((float)0, scoreboardController.topScoreCenterPoint, (float)0);
-		scoreboardController.topScoreTextBundle.transform.localScale = new Vector3(num, num, num);
+		float textScale = scoreboardController.topScoreHeight * 15f / 10f;
+		scoreboardController.topScoreTextBundle.transform.localPosition = new Vector3(0f, scoreboardController.topScoreCenterPoint, 0f);
+		scoreboardController.topScoreTextBundle.transform.localScale = new Vector3(textScale, textScale, textScale);
 		scoreboardController.highScoreTextTop.renderer.material.shader = scoreboardController.textSortShader;
 		scoreboardController.highScoreTextBottom.renderer.material.shader = scoreboardController.textSortShader;
 		scoreboardController.topScoreBacking.renderer.material.color = guiController.highlightColor;
@@ -183,12 +183,12 @@ public class scoreboardController : MonoBehaviour
 	{
 		MonoBehaviour.print("SHOW GAME CENTER");
 		googlePlayServices.showGameCenterLeaderboard();
-		analytics.trackEvent("game_center_shown", (int)-1, string.Empty);
+		analytics.trackEvent("game_center_shown", -1, string.Empty);
 	}
 	public static void manageGPServicesCB()
 	{
 		MonoBehaviour.print("Show google play leaderboard");
-		analytics.trackEvent("google_leaderboard_shown", (int)-1, string.Empty);
+		analytics.trackEvent("google_leaderboard_shown", -1, string.Empty);
 	}
 	/// <summary>
 	/// The button is shown fully opaque when a video can play and dimmed otherwise; the dimmed
@@ -199,20 +199,18 @@ public class scoreboardController : MonoBehaviour
 		if(videoController.isVideoAvailable())
 		{
 			scoreboardController.videoAvailable = true;
-			int num = (int)1;
 			Color color = scoreboardController.earnLivesButton.renderer.material.color;
-			color.a = (float)num;
+			color.a = 1f;
 			scoreboardController.earnLivesButton.renderer.material.color = color;
 			videoController.showVideo(scoreboardController.videoViewComplete);
-			analytics.trackEvent("leaderboard_video_view", (int)-1, string.Empty);
+			analytics.trackEvent("leaderboard_video_view", -1, string.Empty);
 		}
 		else
 		{
 			scoreboardController.videoAvailable = false;
-			float num3 = scoreboardController.videoUnavailableOpacity;
-			Color color3 = scoreboardController.earnLivesButton.renderer.material.color;
-			color3.a = num3;
-			scoreboardController.earnLivesButton.renderer.material.color = color3;
+			Color color = scoreboardController.earnLivesButton.renderer.material.color;
+			color.a = scoreboardController.videoUnavailableOpacity;
+			scoreboardController.earnLivesButton.renderer.material.color = color;
 			audioController.flap();
 		}
 	}
@@ -223,65 +221,65 @@ public class scoreboardController : MonoBehaviour
 	{
 		if(wasViewed)
 		{
-			headsUpController.increaseHeartCount((int)1);
+			headsUpController.increaseHeartCount(1);
 		}
 	}
 	public static void showLeaderboard()
 	{
 		Application.OpenURL("http://www.gamestudio.example/game-leaderboard");
-		analytics.trackEvent("external_leaderboard_clicked", (int)-1, string.Empty);
+		analytics.trackEvent("external_leaderboard_clicked", -1, string.Empty);
 	}
 	public static void setupLeaderboard()
 	{
-		scoreboardController.leaderboardBacking.transform.localScale = new Vector3(scoreboardController.guiWidth - scoreboardController.guiPadding * (float)2, scoreboardController.leaderboardHeight, (float)1);
-		scoreboardController.leaderboardBacking.transform.localPosition = new Vector3((float)0, scoreboardController.leaderboardCenterPoint, -0.001f);
+		scoreboardController.leaderboardBacking.transform.localScale = new Vector3(scoreboardController.guiWidth - scoreboardController.guiPadding * 2f, scoreboardController.leaderboardHeight, 1f);
+		scoreboardController.leaderboardBacking.transform.localPosition = new Vector3(0f, scoreboardController.leaderboardCenterPoint, -0.001f);
 		scoreboardController.leaderboardBacking.renderer.material.color = scoreboardController.leaderboardBackingColor;
 		// Each of the rows gets an equal slice of the board height, and text is scaled to 15% of
 		// one slice.
-		float num = scoreboardController.leaderboardHeight / (float)scoreboardController.numLeaderRows;
-		float num2 = num * (float)15 / (float)100;
+		float rowHeight = scoreboardController.leaderboardHeight / (float)scoreboardController.numLeaderRows;
+		float textScale = rowHeight * 15f / 100f;
 		scoreboardController.leaderboardNames = new TextMesh[scoreboardController.numLeaderRows];
 		scoreboardController.leaderboardScores = new TextMesh[scoreboardController.numLeaderRows];
 		// One fewer separator than rows, since separators go only between rows.
 		scoreboardController.leaderboardSeps = new GameObject[scoreboardController.numLeaderRows - 1];
 		// This is the centre of the last row, e.g. with 10 rows it is the ninth slice below the
 		// first, so the earn-lives button takes that row's place.
-		float num3 = scoreboardController.leaderboardCenterPoint - (float)(scoreboardController.numLeaderRows - 1) * num + scoreboardController.leaderboardHeight * (float)5 / (float)10 - num * (float)5 / (float)10;
+		float lastRowCenter = scoreboardController.leaderboardCenterPoint - (float)(scoreboardController.numLeaderRows - 1) * rowHeight + scoreboardController.leaderboardHeight * 5f / 10f - rowHeight * 5f / 10f;
 		// The button is 90% of a row tall and keeps its width-to-height ratio from
 		// earnHeartsRatio.
-		float num4 = num * (float)9 / (float)10;
-		scoreboardController.earnLivesButton.renderer.material.color = new Color((float)1, (float)1, (float)1, (float)1);
-		scoreboardController.earnLivesButton.transform.localScale = new Vector3(num4 * scoreboardController.earnHeartsRatio, num4, (float)1);
-		scoreboardController.earnLivesButton.transform.localPosition = new Vector3((float)0, num3, (float)0);
-		for(int num5 = (int)0; num5 < scoreboardController.numLeaderRows; num5++)
+		float buttonHeight = rowHeight * 9f / 10f;
+		scoreboardController.earnLivesButton.renderer.material.color = new Color(1f, 1f, 1f, 1f);
+		scoreboardController.earnLivesButton.transform.localScale = new Vector3(buttonHeight * scoreboardController.earnHeartsRatio, buttonHeight, 1f);
+		scoreboardController.earnLivesButton.transform.localPosition = new Vector3(0f, lastRowCenter, 0f);
+		for(int row = 0; row < scoreboardController.numLeaderRows; row++)
 		{
-			TextMesh textMesh = (TextMesh)UnityEngine.Object.Instantiate(scoreboardController.leaderboardNamePrefab, new Vector3((float)0, (float)0, (float)0), Quaternion.identity);
-			TextMesh textMesh2 = (TextMesh)UnityEngine.Object.Instantiate(scoreboardController.leaderboardScorePrefab, new Vector3((float)0, (float)0, (float)0), Quaternion.identity);
-			scoreboardController.leaderboardNames[num5] = textMesh;
-			scoreboardController.leaderboardScores[num5] = textMesh2;
+			TextMesh nameText = (TextMesh)UnityEngine.Object.Instantiate(scoreboardController.leaderboardNamePrefab, new Vector3(0f, 0f, 0f), Quaternion.identity);
+			TextMesh scoreText = (TextMesh)UnityEngine.Object.Instantiate(scoreboardController.leaderboardScorePrefab, new Vector3(0f, 0f, 0f), Quaternion.identity);
+			scoreboardController.leaderboardNames[row] = nameText;
+			scoreboardController.leaderboardScores[row] = scoreText;
 			// Row 0 is at the top: half a row below the board's top edge, with each later row one
 			// slice lower.
-			float num6 = scoreboardController.leaderboardCenterPoint - (float)num5 * num + scoreboardController.leaderboardHeight * (float)5 / (float)10 - num * (float)5 / (float)10;
-			textMesh.text = "--";
-			textMesh2.text = "--";
-			textMesh.transform.parent = scoreboardController.leaderboardParent;
-			textMesh2.transform.parent = scoreboardController.leaderboardParent;
-			textMesh.transform.localPosition = new Vector3(-scoreboardController.totalWidth * (float)5 / (float)10 + scoreboardController.guiPadding, num6, (float)0);
-			textMesh2.transform.localPosition = new Vector3(scoreboardController.totalWidth * (float)5 / (float)10 - scoreboardController.guiPadding, num6, (float)0);
-			textMesh.transform.localScale = new Vector3(num2, num2, num2);
-			textMesh2.transform.localScale = new Vector3(num2, num2, num2);
-			textMesh.renderer.material.shader = scoreboardController.textSortShader;
-			textMesh2.renderer.material.shader = scoreboardController.textSortShader;
-			if(num5 != scoreboardController.numLeaderRows - 1)
+			float rowCenter = scoreboardController.leaderboardCenterPoint - (float)row * rowHeight + scoreboardController.leaderboardHeight * 5f / 10f - rowHeight * 5f / 10f;
+			nameText.text = "--";
+			scoreText.text = "--";
+			nameText.transform.parent = scoreboardController.leaderboardParent;
+			scoreText.transform.parent = scoreboardController.leaderboardParent;
+			nameText.transform.localPosition = new Vector3(-scoreboardController.totalWidth * 5f / 10f + scoreboardController.guiPadding, rowCenter, 0f);
+			scoreText.transform.localPosition = new Vector3(scoreboardController.totalWidth * 5f / 10f - scoreboardController.guiPadding, rowCenter, 0f);
+			nameText.transform.localScale = new Vector3(textScale, textScale, textScale);
+			scoreText.transform.localScale = new Vector3(textScale, textScale, textScale);
+			nameText.renderer.material.shader = scoreboardController.textSortShader;
+			scoreText.renderer.material.shader = scoreboardController.textSortShader;
+			if(row != scoreboardController.numLeaderRows - 1)
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(scoreboardController.leaderboardSepPrefab, new Vector3((float)0, (float)0, (float)0), Quaternion.identity);
-				gameObject.transform.parent = scoreboardController.leaderboardParent;
+				GameObject separator = (GameObject)UnityEngine.Object.Instantiate(scoreboardController.leaderboardSepPrefab, new Vector3(0f, 0f, 0f), Quaternion.identity);
+				separator.transform.parent = scoreboardController.leaderboardParent;
 				// Each separator sits on the lower edge of its row.
-				gameObject.transform.localPosition = new Vector3((float)0, num6 - num * (float)5 / (float)10, (float)0);
-				gameObject.transform.localScale = new Vector3(scoreboardController.totalWidth - scoreboardController.guiPadding * (float)2, scoreboardController.totalWidth * (float)5 / (float)1000, (float)1);
-				gameObject.renderer.material.shader = scoreboardController.transparentDepthShader;
-				gameObject.renderer.material.color = scoreboardController.leaderboardSepColor;
-				scoreboardController.leaderboardSeps[num5] = gameObject;
+				separator.transform.localPosition = new Vector3(0f, rowCenter - rowHeight * 5f / 10f, 0f);
+				separator.transform.localScale = new Vector3(scoreboardController.totalWidth - scoreboardController.guiPadding * 2f, scoreboardController.totalWidth * 5f / 1000f, 1f);
+				separator.renderer.material.shader = scoreboardController.transparentDepthShader;
+				separator.renderer.material.color = scoreboardController.leaderboardSepColor;
+				scoreboardController.leaderboardSeps[row] = separator;
 			}
 		}
 		// The prefabs are destroyed once copies exist, so calling this setup a second time would
@@ -297,64 +295,53 @@ public class scoreboardController : MonoBehaviour
 	public static void setGuiFadeTime(float t)
 	{
 		scoreboardController.setScoreTextFadeTime(t);
-		float a = Mathf.Lerp((float)0, scoreboardController.backingFinalOpacity, t);
-		Color color = scoreboardController.leaderboardBacking.renderer.material.color;
-		color.a = a;
-		scoreboardController.leaderboardBacking.renderer.material.color = color;
-		float a2 = Mathf.Lerp((float)0, scoreboardController.backingFinalOpacity, t);
-		Color color3 = scoreboardController.topScoreBacking.renderer.material.color;
-		color3.a = a2;
-		scoreboardController.topScoreBacking.renderer.material.color = color3;
+		Color backingColor = scoreboardController.leaderboardBacking.renderer.material.color;
+		backingColor.a = Mathf.Lerp(0f, scoreboardController.backingFinalOpacity, t);
+		scoreboardController.leaderboardBacking.renderer.material.color = backingColor;
+		Color topBackingColor = scoreboardController.topScoreBacking.renderer.material.color;
+		topBackingColor.a = Mathf.Lerp(0f, scoreboardController.backingFinalOpacity, t);
+		scoreboardController.topScoreBacking.renderer.material.color = topBackingColor;
 		if(scoreboardController.videoAvailable)
 		{
-			float a3 = Mathf.Lerp((float)0, (float)1, t);
-			Color color7 = scoreboardController.earnLivesButton.renderer.material.color;
-			color7.a = a3;
-			scoreboardController.earnLivesButton.renderer.material.color = color7;
+			Color buttonColor = scoreboardController.earnLivesButton.renderer.material.color;
+			buttonColor.a = Mathf.Lerp(0f, 1f, t);
+			scoreboardController.earnLivesButton.renderer.material.color = buttonColor;
 		}
 		else
 		{
-			float a4 = Mathf.Lerp((float)0, scoreboardController.videoUnavailableOpacity, t);
-			Color color9 = scoreboardController.earnLivesButton.renderer.material.color;
-			color9.a = a4;
-			scoreboardController.earnLivesButton.renderer.material.color = color9;
+			Color buttonColor = scoreboardController.earnLivesButton.renderer.material.color;
+			buttonColor.a = Mathf.Lerp(0f, scoreboardController.videoUnavailableOpacity, t);
+			scoreboardController.earnLivesButton.renderer.material.color = buttonColor;
 		}
-		float a5 = Mathf.Lerp((float)0, (float)1, t);
-		Color color11 = scoreboardController.highScoreTextTop.renderer.material.color;
-		color11.a = a5;
-		scoreboardController.highScoreTextTop.renderer.material.color = color11;
-		float a6 = Mathf.Lerp((float)0, (float)1, t);
-		Color color13 = scoreboardController.highScoreTextBottom.renderer.material.color;
-		color13.a = a6;
-		scoreboardController.highScoreTextBottom.renderer.material.color = color13;
+		Color topTextColor = scoreboardController.highScoreTextTop.renderer.material.color;
+		topTextColor.a = Mathf.Lerp(0f, 1f, t);
+		scoreboardController.highScoreTextTop.renderer.material.color = topTextColor;
+		Color bottomTextColor = scoreboardController.highScoreTextBottom.renderer.material.color;
+		bottomTextColor.a = Mathf.Lerp(0f, 1f, t);
+		scoreboardController.highScoreTextBottom.renderer.material.color = bottomTextColor;
 		// The second games icon is kept fully transparent at every fade step.
-		int num7 = (int)0;
-		Color color15 = scoreboardController.gamesIconB.renderer.material.color;
-		color15.a = (float)num7;
-		scoreboardController.gamesIconB.renderer.material.color = color15;
+		Color iconBColor = scoreboardController.gamesIconB.renderer.material.color;
+		iconBColor.a = 0f;
+		scoreboardController.gamesIconB.renderer.material.color = iconBColor;
 		// On iOS the games icon is faded in in place of the trophy; on other platforms the reverse
 		// happens.
 		if(coreController.isIos)
 		{
-			int num9 = (int)0;
-			Color color17 = scoreboardController.trophyIcon.renderer.material.color;
-			color17.a = (float)num9;
-			scoreboardController.trophyIcon.renderer.material.color = color17;
-			float a7 = Mathf.Lerp((float)0, (float)1, t);
-			Color color19 = scoreboardController.gamesIconA.renderer.material.color;
-			color19.a = a7;
-			scoreboardController.gamesIconA.renderer.material.color = color19;
+			Color trophyColor = scoreboardController.trophyIcon.renderer.material.color;
+			trophyColor.a = 0f;
+			scoreboardController.trophyIcon.renderer.material.color = trophyColor;
+			Color iconAColor = scoreboardController.gamesIconA.renderer.material.color;
+			iconAColor.a = Mathf.Lerp(0f, 1f, t);
+			scoreboardController.gamesIconA.renderer.material.color = iconAColor;
 		}
 		else
 		{
-			int num12 = (int)0;
-			Color color21 = scoreboardController.gamesIconA.renderer.material.color;
-			color21.a = (float)num12;
-			scoreboardController.gamesIconA.renderer.material.color = color21;
-			float a8 = Mathf.Lerp((float)0, (float)1, t);
-			Color color23 = scoreboardController.trophyIcon.renderer.material.color;
-			color23.a = a8;
-			scoreboardController.trophyIcon.renderer.material.color = color23;
+			Color iconAColor = scoreboardController.gamesIconA.renderer.material.color;
+			iconAColor.a = 0f;
+			scoreboardController.gamesIconA.renderer.material.color = iconAColor;
+			Color trophyColor = scoreboardController.trophyIcon.renderer.material.color;
+			trophyColor.a = Mathf.Lerp(0f, 1f, t);
+			scoreboardController.trophyIcon.renderer.material.color = trophyColor;
 		}
 	}
 	/// <summary>
@@ -363,53 +350,23 @@ public class scoreboardController : MonoBehaviour
 	/// </summary>
 	public static void setScoreTextFadeTime(float t)
 	{
-		int num = (int)0;
-		TextMesh[] array = scoreboardController.leaderboardNames;
-		int num2 = array.Length;
-		for(; ; )
+		foreach(TextMesh nameText in scoreboardController.leaderboardNames)
 		{
-			num2--;
-			if(num2 < 0)
-			{
-				break;
-			}
-			float a = Mathf.Lerp((float)0, (float)1, t);
-			Color color = array[num].GetComponent<Renderer>().material.color;
-			color.a = a;
-			array[num].GetComponent<Renderer>().material.color = color;
-			num++;
+			Color color = nameText.GetComponent<Renderer>().material.color;
+			color.a = Mathf.Lerp(0f, 1f, t);
+			nameText.GetComponent<Renderer>().material.color = color;
 		}
-		int num4 = (int)0;
-		TextMesh[] array2 = scoreboardController.leaderboardScores;
-		int num5 = array2.Length;
-		for(; ; )
+		foreach(TextMesh scoreText in scoreboardController.leaderboardScores)
 		{
-			num5--;
-			if(num5 < 0)
-			{
-				break;
-			}
-			float a2 = Mathf.Lerp((float)0, (float)1, t);
-			Color color3 = array2[num4].GetComponent<Renderer>().material.color;
-			color3.a = a2;
-			array2[num4].GetComponent<Renderer>().material.color = color3;
-			num4++;
+			Color color = scoreText.GetComponent<Renderer>().material.color;
+			color.a = Mathf.Lerp(0f, 1f, t);
+			scoreText.GetComponent<Renderer>().material.color = color;
 		}
-		int num7 = (int)0;
-		GameObject[] array3 = scoreboardController.leaderboardSeps;
-		int num8 = array3.Length;
-		for(; ; )
+		foreach(GameObject separator in scoreboardController.leaderboardSeps)
 		{
-			num8--;
-			if(num8 < 0)
-			{
-				break;
-			}
-			float a3 = Mathf.Lerp((float)0, scoreboardController.backingSepFinalOpacity, t);
-			Color color5 = array3[num7].renderer.material.color;
-			color5.a = a3;
-			array3[num7].renderer.material.color = color5;
-			num7++;
+			Color color = separator.renderer.material.color;
+			color.a = Mathf.Lerp(0f, scoreboardController.backingSepFinalOpacity, t);
+			separator.renderer.material.color = color;
 		}
 	}
 	/// <summary>
@@ -418,44 +375,17 @@ public class scoreboardController : MonoBehaviour
 	/// </summary>
 	public static void setActiveState(bool isActive)
 	{
-		int num = (int)0;
-		TextMesh[] array = scoreboardController.leaderboardNames;
-		int num2 = array.Length;
-		for(; ; )
+		foreach(TextMesh nameText in scoreboardController.leaderboardNames)
 		{
-			num2--;
-			if(num2 < 0)
-			{
-				break;
-			}
-			array[num].gameObject.SetActive(isActive);
-			num++;
+			nameText.gameObject.SetActive(isActive);
 		}
-		int num3 = (int)0;
-		TextMesh[] array2 = scoreboardController.leaderboardScores;
-		int num4 = array2.Length;
-		for(; ; )
+		foreach(TextMesh scoreText in scoreboardController.leaderboardScores)
 		{
-			num4--;
-			if(num4 < 0)
-			{
-				break;
-			}
-			array2[num3].gameObject.SetActive(isActive);
-			num3++;
+			scoreText.gameObject.SetActive(isActive);
 		}
-		int num5 = (int)0;
-		GameObject[] array3 = scoreboardController.leaderboardSeps;
-		int num6 = array3.Length;
-		for(; ; )
+		foreach(GameObject separator in scoreboardController.leaderboardSeps)
 		{
-			num6--;
-			if(num6 < 0)
-			{
-				break;
-			}
-			array3[num5].gameObject.SetActive(isActive);
-			num5++;
+			separator.SetActive(isActive);
 		}
 		scoreboardController.gamesIconB.SetActive(isActive);
 		scoreboardController.topScoreBacking.SetActive(isActive);
@@ -483,12 +413,11 @@ public class scoreboardController : MonoBehaviour
 	/// </summary>
 	public static void guiShown()
 	{
-		int num = scoreboardController.postShowObject;
-		if(num == 0)
+		if(scoreboardController.postShowObject == 0)
 		{
 			return;
 		}
-		if(num == 1)
+		if(scoreboardController.postShowObject == 1)
 		{
 			ratingController.show();
 		}
@@ -514,7 +443,7 @@ public class scoreboardController : MonoBehaviour
 	public static void setScoreData()
 	{
 		// With fewer than five scores the labels are left as they were, which is "--" after setup.
-		if(dataController.highScoreValues.Length < (int)5)
+		if(dataController.highScoreValues.Length < 5)
 		{
 			return;
 		}
@@ -522,10 +451,10 @@ public class scoreboardController : MonoBehaviour
 		// numLeaderRows + 1 entries the rows past the last entry keep their labels.
 		scoreboardController.highScoreTextTop.text = Convert.ToString(dataController.highScoreValues[0]);
 		scoreboardController.highScoreTextBottom.text = dataController.highScoreNames[0];
-		for(int num = (int)0; num < scoreboardController.numLeaderRows && num + 1 < dataController.highScoreValues.Length; num++)
+		for(int row = 0; row < scoreboardController.numLeaderRows && row + 1 < dataController.highScoreValues.Length; row++)
 		{
-			scoreboardController.leaderboardNames[num].text = dataController.highScoreNames[num + 1];
-			scoreboardController.leaderboardScores[num].text = Convert.ToString(dataController.highScoreValues[num + 1]);
+			scoreboardController.leaderboardNames[row].text = dataController.highScoreNames[row + 1];
+			scoreboardController.leaderboardScores[row].text = Convert.ToString(dataController.highScoreValues[row + 1]);
 		}
 		// The last row is emptied because the earn-lives button sits there.
 		scoreboardController.leaderboardNames[scoreboardController.numLeaderRows - 1].text = string.Empty;

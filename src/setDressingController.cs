@@ -14,17 +14,17 @@ public class setDressingController : MonoBehaviour
 	[NonSerialized]
 	public static setDressingObjectController[] setDressingControllers = new setDressingObjectController[0];
 	[NonSerialized]
-	public static int numToBuild = (int)4;
+	public static int numToBuild = 4;
 	[NonSerialized]
-	public static int pipeLength = (int)5;
+	public static int pipeLength = 5;
 	[NonSerialized]
-	public static float terrainLength = (float)125;
+	public static float terrainLength = 125f;
 	[NonSerialized]
-	public static float rotationY = (float)270;
+	public static float rotationY = 270f;
 	[NonSerialized]
-	public static int currentPart = (int)0;
+	public static int currentPart = 0;
 	[NonSerialized]
-	public static int numPartsPlaced = (int)0;
+	public static int numPartsPlaced = 0;
 	public virtual void Awake()
 	{
 		setDressingController.setDressingPrefab = this._setDressingPrefab;
@@ -37,8 +37,8 @@ public class setDressingController : MonoBehaviour
 			// The threshold is the far end of the part placed before the newest one, e.g. with 4
 			// parts 125 long and 4 placed, 4*125 - 3*125 = 125; once the player passes it, the
 			// oldest part moves ahead.
-			float num = (float)setDressingController.numPartsPlaced * setDressingController.terrainLength - setDressingController.terrainLength * (float)(setDressingController.setDressingParts.Length - 1);
-			if(!(characterController.characterPos.z < num))
+			float replaceDepth = (float)setDressingController.numPartsPlaced * setDressingController.terrainLength - setDressingController.terrainLength * (float)(setDressingController.setDressingParts.Length - 1);
+			if(!(characterController.characterPos.z < replaceDepth))
 			{
 				setDressingController.replaceOldestPart();
 			}
@@ -49,22 +49,21 @@ public class setDressingController : MonoBehaviour
 	/// </summary>
 	public static void setupSetDressing()
 	{
-		for(int num = (int)0; num < setDressingController.numToBuild; num++)
+		for(int i = 0; i < setDressingController.numToBuild; i++)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(setDressingController.setDressingPrefab, new Vector3((float)0, (float)0, (float)0), Quaternion.identity);
-			setDressingObjectController setDressingObjectController = (setDressingObjectController)gameObject.GetComponent(typeof(setDressingObjectController));
+			GameObject part = (GameObject)UnityEngine.Object.Instantiate(setDressingController.setDressingPrefab, new Vector3(0f, 0f, 0f), Quaternion.identity);
+			setDressingObjectController partController = (setDressingObjectController)part.GetComponent(typeof(setDressingObjectController));
 			Array.Resize<GameObject>(ref setDressingController.setDressingParts, setDressingController.setDressingParts.Length + 1);
-			setDressingController.setDressingParts[setDressingController.setDressingParts.Length - 1] = gameObject;
+			setDressingController.setDressingParts[setDressingController.setDressingParts.Length - 1] = part;
 			Array.Resize<setDressingObjectController>(ref setDressingController.setDressingControllers, setDressingController.setDressingControllers.Length + 1);
-			setDressingController.setDressingControllers[setDressingController.setDressingControllers.Length - 1] = setDressingObjectController;
-			gameObject.transform.parent = setDressingController.setDressingParent.transform;
+			setDressingController.setDressingControllers[setDressingController.setDressingControllers.Length - 1] = partController;
+			part.transform.parent = setDressingController.setDressingParent.transform;
 			// Each part is turned to face along the track; only the y angle is changed.
-			float z = setDressingController.rotationY;
-			Quaternion localRotation = gameObject.transform.localRotation;
-			Vector3 vector = localRotation.eulerAngles;
-			vector.y = z;
-			localRotation.eulerAngles = vector;
-			gameObject.transform.localRotation = localRotation;
+			Quaternion localRotation = part.transform.localRotation;
+			Vector3 eulerAngles = localRotation.eulerAngles;
+			eulerAngles.y = setDressingController.rotationY;
+			localRotation.eulerAngles = eulerAngles;
+			part.transform.localRotation = localRotation;
 		}
 		UnityEngine.Object.Destroy(setDressingController.setDressingPrefab);
 		setDressingController.resetAllParts();
@@ -75,22 +74,13 @@ public class setDressingController : MonoBehaviour
 	/// </summary>
 	public static void resetAllParts()
 	{
-		int num = (int)0;
-		GameObject[] array = setDressingController.setDressingParts;
-		int num2 = array.Length;
-		for(; ; )
+		for(int i = 0; i < setDressingController.setDressingParts.Length; i++)
 		{
-			num2--;
-			if(num2 < 0)
-			{
-				break;
-			}
-			float num3 = (float)num * setDressingController.terrainLength;
-			array[num].transform.localPosition = new Vector3((float)0, -coreController.groundOffset, num3);
-			setDressingController.setDressingControllers[num].manageSetDressing();
-			num++;
+			float depth = (float)i * setDressingController.terrainLength;
+			setDressingController.setDressingParts[i].transform.localPosition = new Vector3(0f, -coreController.groundOffset, depth);
+			setDressingController.setDressingControllers[i].manageSetDressing();
 		}
-		setDressingController.currentPart = (int)0;
+		setDressingController.currentPart = 0;
 		setDressingController.numPartsPlaced = setDressingController.setDressingParts.Length;
 	}
 	/// <summary>
@@ -99,15 +89,15 @@ public class setDressingController : MonoBehaviour
 	/// </summary>
 	public static void replaceOldestPart()
 	{
-		GameObject gameObject = setDressingController.setDressingParts[setDressingController.currentPart];
-		float num = (float)setDressingController.numPartsPlaced * setDressingController.terrainLength;
-		gameObject.transform.localPosition = new Vector3((float)0, -coreController.groundOffset, num);
+		GameObject oldestPart = setDressingController.setDressingParts[setDressingController.currentPart];
+		float depth = (float)setDressingController.numPartsPlaced * setDressingController.terrainLength;
+		oldestPart.transform.localPosition = new Vector3(0f, -coreController.groundOffset, depth);
 		setDressingController.setDressingControllers[setDressingController.currentPart].manageSetDressing();
 		setDressingController.currentPart++;
 		setDressingController.numPartsPlaced++;
 		if(setDressingController.currentPart == setDressingController.setDressingParts.Length)
 		{
-			setDressingController.currentPart = (int)0;
+			setDressingController.currentPart = 0;
 		}
 	}
 }

@@ -15,7 +15,7 @@ public class setDressingObjectController : MonoBehaviour
 	/// </summary>
 	public virtual void manageSetDressing()
 	{
-		if(coreController.numPassed < (int)6)
+		if(coreController.numPassed < 6)
 		{
 			this.mushroomGroup.SetActive(false);
 		}

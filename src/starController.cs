@@ -10,11 +10,11 @@ public class starController : MonoBehaviour
 	private string nameOff = null;
 	private string nameOn = null;
 	private ICallable updateCallback = null;
-	private int starInt = (int)0;
-	private float masterOpacity = (float)0;
+	private int starInt = 0;
+	private float masterOpacity = 0f;
 	public virtual void Awake()
 	{
-		this.masterOpacity = (float)1;
+		this.masterOpacity = 1f;
 		this.setup();
 	}
 	public virtual void Update()
@@ -67,12 +67,12 @@ public class starController : MonoBehaviour
 	/// </summary>
 	public virtual void setup()
 	{
-		this.nameOff = "star_" + Convert.ToString(UnityEngine.Random.Range((int)11111, (int)99999));
-		this.nameOn = "star_" + Convert.ToString(UnityEngine.Random.Range((int)11111, (int)99999));
-		((UnityEngine.Object)this.starGeomOff).name = this.nameOff;
-		((UnityEngine.Object)this.starGeomOn).name = this.nameOn;
-		this.starGeomOn.transform.localPosition = new Vector3((float)0, (float)0, (float)0);
-		this.starGeomOff.transform.localPosition = new Vector3((float)0, (float)0, (float)0);
+		this.nameOff = "star_" + Convert.ToString(UnityEngine.Random.Range(11111, 99999));
+		this.nameOn = "star_" + Convert.ToString(UnityEngine.Random.Range(11111, 99999));
+		this.starGeomOff.name = this.nameOff;
+		this.starGeomOn.name = this.nameOn;
+		this.starGeomOn.transform.localPosition = new Vector3(0f, 0f, 0f);
+		this.starGeomOff.transform.localPosition = new Vector3(0f, 0f, 0f);
 		// The flag is set to true first so that turnOff is not skipped by its early return and the
 		// star really starts in the off state.
 		this.starActive = true;
@@ -124,13 +124,11 @@ public class starController : MonoBehaviour
 	public virtual void setOpacity(float opac)
 	{
 		this.masterOpacity = opac;
-		float a = this.masterOpacity;
-		Color color = this.starGeomOn.renderer.material.color;
-		color.a = a;
-		this.starGeomOn.renderer.material.color = color;
-		float a2 = this.masterOpacity;
-		Color color3 = this.starGeomOff.renderer.material.color;
-		color3.a = a2;
-		this.starGeomOff.renderer.material.color = color3;
+		Color onColor = this.starGeomOn.renderer.material.color;
+		onColor.a = this.masterOpacity;
+		this.starGeomOn.renderer.material.color = onColor;
+		Color offColor = this.starGeomOff.renderer.material.color;
+		offColor.a = this.masterOpacity;
+		this.starGeomOff.renderer.material.color = offColor;
 	}
 }
