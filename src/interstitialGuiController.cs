@@ -1,9 +1,7 @@
 using System;
 
-using Boo.Lang.Runtime;
 
 using UnityEngine;
-using RuntimeServices = Boo.Lang.Runtime.RuntimeServices;
 
 [Serializable]
 public class interstitialGuiController : MonoBehaviour

@@ -1,8 +1,5 @@
-using Boo.Lang.Runtime;
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Keeps a fixed pool of pipe objects in static state and recycles them in a ring instead of

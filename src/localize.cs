@@ -1,7 +1,5 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// All getters index a nine-entry array by currentLanguage, so each new text needs all nine entries

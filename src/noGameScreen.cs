@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 [Serializable]
@@ -22,8 +21,8 @@ public class noGameScreen : MonoBehaviour
 	/// </summary>
 	public virtual void OnGUI()
 	{
-		GUI.Label(new Rect((float)(Screen.width / 4), (float)(Screen.height / 5), (float)(Screen.width / 2), (float)(Screen.height / 4)), "Require high resolution device to play this game.");
-		if (GUI.Button(new Rect((float)(Screen.width / 4), (float)(Screen.height / 2), (float)(Screen.width / 2), (float)(Screen.height / 7)), "Exit"))
+		GUI.Label(new Rect(Screen.width / 4, Screen.height / 5, Screen.width / 2, Screen.height / 4), "Require high resolution device to play this game.");
+		if (GUI.Button(new Rect(Screen.width / 4, Screen.height / 2, Screen.width / 2, Screen.height / 7), "Exit"))
 		{
 			Application.Quit();
 		}

@@ -1,7 +1,5 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// One pooled pipe. It is placed, faded in, resized to copy a neighbour, and slid apart once

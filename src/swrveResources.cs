@@ -21,10 +21,6 @@ public class swrveResources : MonoBehaviour
 	/// </summary>
 	public static float getGameDifficultyResource()
 	{
-		float speed = 1f;
-
-		speed = analytics.getResourceAttributeValue("game_difficulty", "Speed", 1f);
-
-		return speed;
+		return analytics.getResourceAttributeValue("game_difficulty", "Speed", 1f);
 	}
 }

@@ -202,7 +202,7 @@ public class touchTracker : MonoBehaviour {
     public static void input_started (float x, float y) {
     	touch_active = 1;
     	// Layout is x, y, time in seconds since level load.
-    	input_coords_start = (Array)(System.Array)new float[]{x,y,Time.timeSinceLevelLoad};
+    	input_coords_start = (Array)new float[]{x,y,Time.timeSinceLevelLoad};
     	//Record the x,y coords of the touch;
     	store_cords(x,y);
     	// A new random id per touch; repeats are possible.
@@ -213,7 +213,7 @@ public class touchTracker : MonoBehaviour {
     }
 
     public static void input_finished (float x, float y) {
-    	input_coords_end = (Array)(System.Array)new float[]{x,y,Time.timeSinceLevelLoad};
+    	input_coords_end = (Array)new float[]{x,y,Time.timeSinceLevelLoad};
     	store_cords(x,y);
     	//Is this a tap?
     	if(!current_swipe) check_for_tap();//Otherwise take this input as a swipe
@@ -282,13 +282,13 @@ public class touchTracker : MonoBehaviour {
     	current_swipe = false;
     	// Int arrays here while live inputs store floats, so anything reading this before the next
     	// input_started gets boxed ints.
-    	input_coords_start = (Array)(System.Array)new int[]{-1,-1,0};
-    	input_coords_end = (Array)(System.Array)new int[]{-1,-1,0};
+    	input_coords_start = (Array)new int[]{-1,-1,0};
+    	input_coords_end = (Array)new int[]{-1,-1,0};
     	emit_movement_event(-1,-1,gesture_direction);
     	// Direction is emitted before being cleared so listeners see the axis of the gesture that
     	// ended.
     	gesture_direction = 0;
-    	current_gesture = (Array)(System.Array)new object[0];
+    	current_gesture = (Array)new object[0];
     
     }
     //For mouse operation
@@ -314,7 +314,7 @@ public class touchTracker : MonoBehaviour {
 			// position used.
 			if (tch.phase != TouchPhase.Canceled) additions ++;
 			//continue to record touches as long as they aren't finishing up.
-			last_recorded_touch = (Touch)tch;
+			last_recorded_touch = tch;
 		}
 
 		//If we have no touches or more than 1 touch, finish the gesture.
