@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5-10: fail, continue with hearts, decline, heart store, free heart by video, end of run.
+// Ending a run: fail, continue with hearts, decline, heart store, free heart by video, end of run.
 public class RunEndTests : GameTest
 {
 	// A returning player with the given hearts and best (no premium offer due), then the scene.

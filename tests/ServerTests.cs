@@ -3,8 +3,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 17-19 against the score server stand-in, started in-process on a free loopback port;
-// the game reaches it through http_proxy, as the start does.
+// The world leaderboard, score submission and premium offer against the score server stand-in,
+// started in-process on a free loopback port; the game reaches it through http_proxy, as the
+// start does.
 public class ServerTests : GameTest, IDisposable
 {
 	readonly ScoreServerHost server = ScoreServerHost.Start("http://127.0.0.1:0");
