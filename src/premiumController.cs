@@ -112,7 +112,8 @@ public class premiumController : MonoBehaviour
 	/// </summary>
 	public static void setBirdColor()
 	{
-		if (storeController.birdColor == 0)
+		int num = storeController.birdColor;
+		if (num == 0)
 		{
 			birdBodyGeom.renderer.material.mainTexture = birdTextureNormal;
 			birdWingsGeomA.renderer.material.mainTexture = wingsTextureNormal;
